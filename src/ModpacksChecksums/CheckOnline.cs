@@ -17,7 +17,7 @@ namespace VALBERIO.GUI.ModpacksChecksums
         private readonly HttpClient HttpClient = new();
         public CheckOnline(CoreControl coreControl) : base(coreControl)
         {
-            Uri u = new("https://modpacks.example/api/modpackschecksum/");
+            Uri u = new(CommonApp.Configs.Config.Settings.ChecksumService);
             HttpClient.BaseAddress = u;
         }
         public override void Start()

@@ -8,7 +8,7 @@ namespace VALBERIO.GUI.Games.GameControl
     internal class GameData : GamesData
     {
         private GameX GameX;
-        private Dictionary<string, string> ReplacedTags = new Dictionary<string, string>() {
+        public Dictionary<string, string> ReplacedTags = new Dictionary<string, string>() {
             { "{GamePath}", "" },
             { "{GameVersion}", "" }
         };

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Xml.Linq;
-using VALBERIO.GUI.Common.Invoke;
 using VALBERIO.GUI.Common;
 
 namespace VALBERIO.GUI.Games.GamesXMLData
@@ -23,7 +22,7 @@ namespace VALBERIO.GUI.Games.GamesXMLData
             // The files hold bare Game elements, so they are wrapped in one VALBERIO root to parse them
             // as a single document.
             string x = "<?xml version=\"1.0\" encoding=\"utf - 8\"?>\r\n<VALBERIO>\r\n";
-            foreach (var file in Directory.GetFiles(@"AppResources\Games\xGames", "*.xml", SearchOption.AllDirectories))
+            foreach (var file in Directory.GetFiles(Path.Combine("AppResources", "Games", "xGames"), "*.xml", SearchOption.AllDirectories))
             {
                 // A file with its own XML declaration would break the parse, because the
                 // declaration would land inside the root.

@@ -20,7 +20,7 @@ namespace VALBERIO.GUI.Main.treeGamesList
             {
                 var mainWindow = Controls.mainWindow;
                 var treeNode = mainWindow?.treeGamesList.Nodes.Add(game.GameName);
-                Controls.mainWindow?.imgListTreeView.Images.Add(Image.FromFile($"AppResources\\Games\\Icons\\{game.Icon}"));
+                Controls.mainWindow?.imgListTreeView.Images.Add(Image.FromFile(System.IO.Path.Combine("AppResources", "Games", "Icons", game.Icon)));
                 // The icon just added is the last in the image list, so its index is Count - 1.
                 var imageIndex = mainWindow is null ? 0 : mainWindow.imgListTreeView.Images.Count - 1;
                 treeNode.ImageIndex = imageIndex;

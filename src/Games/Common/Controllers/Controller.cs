@@ -1,6 +1,5 @@
 using VALBERIO.CommonApp.Misc.Functional;
 using VALBERIO.CommonApp.XML.Functional;
-using VALBERIO.CommonApp.XML.Functional.Containers;
 using VALBERIO.GUI.Games.GameControl.BaseControl;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-using VALBERIO.CommonApp.AppLang.Strings;
+using static VALBERIO.CommonApp.AppLang.Strings;
 using VALBERIO.CommonApp.Misc.Functional.INI;
 using VALBERIO.GUI.Games.GameControl.BaseControl;
 using VALBERIO.GUI.Games.GamesXMLData;

@@ -1,4 +1,4 @@
-using VALBERIO.CommonApp.AppLang.Strings;
+using static VALBERIO.CommonApp.AppLang.Strings;
 using VALBERIO.CommonApp.Misc.Functional;
 using VALBERIO.GUI.Games.Common;
 using VALBERIO.GUI.Games.GameControl.BaseControl;

@@ -198,7 +198,7 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost
                 // The report is read relative to the current directory, while StartDxdiag writes
                 // it next to the executable, so both paths only match when the two directories are
                 // the same.
-                if (!File.Exists(@"AppResources\dxdiag.xml"))
+                if (!File.Exists(Path.Combine("AppResources", "dxdiag.xml")))
                 {
                     VideoMemorySizeMb = -1;
                     ReservedMemorySizeMb = -1;
@@ -262,7 +262,7 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost
 
         private void StartDxdiag()
         {
-            FileInfo exeFile = new (Process.GetCurrentProcess().MainModule.FileName);
+            FileInfo exeFile = new (Application.ExecutablePath);
             string exePath = exeFile.DirectoryName.TrimEnd('\\');
 
             // When EnblocalFileEx is true, dxdiag is not run and whatever dxdiag.xml already

@@ -1,4 +1,4 @@
-using VALBERIO.CommonApp.AppLang.Strings;
+using static VALBERIO.CommonApp.AppLang.Strings;
 using System;
 using System.Drawing;
 using System.Linq;
