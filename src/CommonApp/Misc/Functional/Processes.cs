@@ -6,11 +6,12 @@ namespace VALBERIO.CommonApp.Misc.Functional
     {
         /// <summary>
         /// Starts a program through the shell, in the launcher's own folder; runas asks for
-        /// administrator rights.
+        /// administrator rights. Backslashes become this system's folder separator, which the shell
+        /// of a system other than Windows needs.
         /// </summary>
         public static void StartProcess(string path, bool runas)
         {
-            ProcessStartInfo startInfo = new(path)
+            ProcessStartInfo startInfo = new(path.Replace('\\', Path.DirectorySeparatorChar))
             {
                 UseShellExecute = true,
                 WorkingDirectory = Path.GetDirectoryName(Application.ExecutablePath),

@@ -1,0 +1,7 @@
+namespace VALBERIO.Tests
+{
+    internal static class ChecksumService
+    {
+        public const int Port = 18765;
+    }
+}

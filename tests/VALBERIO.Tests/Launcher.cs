@@ -1,0 +1,122 @@
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Runtime.ExceptionServices;
+using VALBERIO.CommonApp.Load;
+using VALBERIO.GUI.Common;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace VALBERIO.Tests
+{
+    /// <summary>
+    /// Runs the launcher the way Program does, on one UI thread that all tests share.
+    /// </summary>
+    internal static class Launcher
+    {
+        private static readonly BlockingCollection<Action> Queue = new();
+        public static readonly string ProgramFolder = AppDomain.CurrentDomain.BaseDirectory;
+        public static readonly string RepositoryFolder = FindRepository();
+
+        static Launcher()
+        {
+            Thread thread = new(() => { foreach (Action action in Queue.GetConsumingEnumerable()) { action(); } }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+        }
+
+        public static void Run(Action action)
+        {
+            Exception error = null;
+            using ManualResetEventSlim done = new();
+            Queue.Add(() =>
+            {
+                try { action(); }
+                catch (Exception ex) { error = ex; }
+                finally { done.Set(); }
+            });
+            done.Wait();
+            if (error != null) { ExceptionDispatchInfo.Capture(error).Throw(); }
+        }
+
+        /// <summary>
+        /// Starts the program as Program.Main does, with the given game saved as the active one,
+        /// and shows its main window.
+        /// </summary>
+        public static void Start(string activeGame = "SampleGame")
+        {
+            Environment.CurrentDirectory = ProgramFolder;
+            File.WriteAllText(Path.Combine("AppResources", "Settings.xml"), $"<Settings><ActiveGame>{activeGame}</ActiveGame><ChecksumService>http://127.0.0.1:{ChecksumService.Port}/api/</ChecksumService></Settings>");
+            Controls.mainWindow?.Dispose();
+            Controls.GamesX.Clear();
+            Controls.Games.Clear();
+            Controls.ActiveGameControl = null;
+            new Before();
+            Controls.mainWindow.Show();
+            WaitUntil(() => Controls.mainWindow.IsHandleCreated);
+        }
+
+        /// <summary>
+        /// Pumps the UI thread's messages until the condition holds.
+        /// </summary>
+        public static void WaitUntil(Func<bool> condition, int seconds = 30)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (watch.Elapsed.TotalSeconds > seconds) { throw new TimeoutException("The condition did not come true."); }
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        public static void Pump(int milliseconds)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            WaitUntil(() => watch.ElapsedMilliseconds > milliseconds);
+        }
+
+        private static string FindRepository()
+        {
+            DirectoryInfo folder = new(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(folder.FullName, "stubs"))) { folder = folder.Parent; }
+            return folder.FullName;
+        }
+    }
+
+    /// <summary>
+    /// Answers the dialogs that open while it lives: message boxes get the given answer and their
+    /// texts are kept; any other dialog goes to onDialog.
+    /// </summary>
+    internal sealed class Dialogs : IDisposable
+    {
+        public readonly List<string> Messages = new();
+        private readonly System.Windows.Forms.Timer Timer = new() { Interval = 100 };
+        private readonly HashSet<Form> Seen = new();
+
+        public Dialogs(DialogResult answer = DialogResult.OK, Action<Form> onDialog = null)
+        {
+            Timer.Tick += (_sender, _e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (form.GetType().Name == "MessageBoxForm")
+                    {
+                        Messages.Add(string.Join(" ", form.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                            .Where(field => field.FieldType == typeof(string)).Select(field => field.GetValue(form))));
+                        form.DialogResult = answer;
+                    }
+                    else if (form.Modal && Seen.Add(form))
+                    {
+                        onDialog?.Invoke(form);
+                    }
+                }
+            };
+            Timer.Start();
+        }
+
+        public void Dispose()
+        {
+            Timer.Dispose();
+        }
+    }
+}
