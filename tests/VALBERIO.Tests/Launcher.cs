@@ -39,13 +39,13 @@ namespace VALBERIO.Tests
         }
 
         /// <summary>
-        /// Starts the program as Program.Main does, with the given game saved as the active one,
-        /// and shows its main window.
+        /// Starts the program as Program.Main does, with the given game saved as the active one
+        /// (with none, the settings stay as the last run left them), and shows its main window.
         /// </summary>
         public static void Start(string activeGame = "SampleGame")
         {
             Environment.CurrentDirectory = ProgramFolder;
-            File.WriteAllText(Path.Combine("AppResources", "Settings.xml"), $"<Settings><ActiveGame>{activeGame}</ActiveGame><ChecksumService>http://127.0.0.1:{ChecksumService.Port}/api/</ChecksumService></Settings>");
+            if (activeGame != null) File.WriteAllText(Path.Combine("AppResources", "Settings.xml"), $"<Settings><ActiveGame>{activeGame}</ActiveGame><ChecksumService>http://127.0.0.1:{ChecksumService.Port}/api/</ChecksumService></Settings>");
             Controls.mainWindow?.Dispose();
             Controls.GamesX.Clear();
             Controls.Games.Clear();
