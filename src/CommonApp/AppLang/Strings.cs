@@ -47,12 +47,17 @@ namespace VALBERIO.CommonApp.AppLang
             public static string ModBeingInstalled = "The mod is being installed";
             public static string ModPackFileName = "Modpack file name";
             public static string ModPackInstall = "Modpack installation";
+            public static string ModPackFileNotFound = "The modpack file {0} was not found. Nothing was installed.";
+            public static string ModPackInstallCancelled = "The modpack installation was cancelled.";
+            public static string ModPackInstallFailed = "The modpack was not installed.\r\nError: {0}";
+            public static string ModPackInstalled = "The modpack is installed.";
             public static string ModlistWaitMsg = "Wait until the optional mods are installed.";
             public static string ModpackFileGenuine = "is a genuine modpack file.";
             public static string ModpackFileGenuineProblemName = "is a genuine modpack file under another name.";
             public static string ModpackFileNoGenuine = "is not a genuine modpack file.";
             public static string ModpackWebPage = "Modpack web page";
             public static string ModpacksCheck = "Modpack files check";
+            public static string NotEnoughSpace = "There is not enough free space for the modpack in {0}: {1} MB are needed, {2} MB are free.";
             public static string OK = "OK";
             public static string OptionalMods = "Optional mods";
             public static string OptionalModsBuild = "The optional mods list is being built";

@@ -31,6 +31,7 @@ namespace VALBERIO.CommonApp.Archiver
             try
             {
                 using IArchive archive = ArchiveFactory.Open(archiveFile);
+                Directory.CreateDirectory(destinationDir);
                 long totalSize = archive.Entries.Where(entry => !entry.IsDirectory).Sum(entry => entry.Size);
                 long doneSize = 0;
                 using IReader reader = archive.ExtractAllEntries();

@@ -57,6 +57,10 @@ namespace VALBERIO.GUI.Games.GameControl.ButtonLabel
                 case "AppStart":
                     new AppStart(BaseControl, ButtonX);
                     break;
+                case "Install":
+                case "InstallComponents":
+                    new Install(BaseControl, ButtonX);
+                    break;
                 case "OptionalMods":
                     ShowOptionalMods();
                     break;
