@@ -4,7 +4,7 @@
 It hashes (SHA-1) the genuine modpack files found under the folders given with --genuine and
 answers each POST whose form field "hashes" is a JSON list of hashes: header ResponseStatus: OK
 and a JSON list of {status, filename, hash} in the order of the posted hashes. A request it cannot
-read gets ResponseStatus: error and {error, error_msg}.
+read, or with more hashes than --max-files, gets ResponseStatus: error and {error, error_msg}.
 """
 import argparse, hashlib, http.server, json, os, urllib.parse
 
@@ -21,6 +21,10 @@ def genuine_files(folders):
 
 class Handler(http.server.BaseHTTPRequestHandler):
     genuine = {}
+    max_files = 10
+
+    def log_message(self, *args):
+        pass  # no request log: the service may outlive the terminal that started it
 
     def do_POST(self):
         try:
@@ -28,6 +32,8 @@ class Handler(http.server.BaseHTTPRequestHandler):
             hashes = json.loads(urllib.parse.parse_qs(body, strict_parsing=True)["hashes"][0])
             if not isinstance(hashes, list) or not all(isinstance(h, str) for h in hashes):
                 raise ValueError("hashes must be a list of strings")
+            if len(hashes) > self.max_files:
+                raise ValueError("more than %d files" % self.max_files)
             answer, status = [], "OK"
             for h in hashes:
                 name = self.genuine.get(h.upper())
@@ -47,7 +53,9 @@ def main():
     parser = argparse.ArgumentParser()
     parser.add_argument("--port", type=int, default=8765)
     parser.add_argument("--genuine", action="append", default=[])
+    parser.add_argument("--max-files", type=int, default=10)
     args = parser.parse_args()
+    Handler.max_files = args.max_files
     Handler.genuine = genuine_files(args.genuine)
     http.server.ThreadingHTTPServer(("127.0.0.1", args.port), Handler).serve_forever()
 

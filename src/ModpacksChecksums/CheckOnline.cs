@@ -118,7 +118,7 @@ namespace VALBERIO.GUI.ModpacksChecksums
                 CoreControl.txtInformation.Lines = lines.ToArray();
                 // Colours each verdict line by its leading mark: green for genuine, blue for
                 // renamed, red for not genuine.
-                lines.ForEach(line =>
+                lines.Where(line => line.Length > 0).ToList().ForEach(line =>
                 {
                     // Find returns the first match, so two identical lines colour only the first
                     // occurrence.

@@ -22,7 +22,8 @@ namespace VALBERIO.Tests
                 Assert.True(File.Exists(StandIn.Game("enbseries.ini")));
                 Assert.Equal(new[] { "[Display]", "bBorderless=0", "iPresentInterval=1", "fGamma=1.2", "", "[General]", "sLanguage=ENGLISH", "[Modpack]", "sVersion=1.0" }, File.ReadAllLines(StandIn.Game("SampleGame.ini")));
                 Assert.Contains("*SampleModpack.esp", File.ReadAllLines(Path.Combine(StandIn.AppDataFolder, "plugins.txt")));
-                Launcher.WaitUntil(() => dialogs.Messages.Any(message => message.Contains("The modpack is installed.")));
+                Assert.Contains("The modpack is installed.", Assert.Single(dialogs.Messages));
+                Launcher.WaitUntil(() => File.ReadAllText(StandIn.Game("enblocal.ini")).Contains("VideoMemorySizeMb=4096"));
                 Assert.Equal(("The modpack is installed", "ok"), (StandIn.Button("Install the modpack").StatusText(), StandIn.Button("Install the modpack").StatusIcon()));
             });
         }

@@ -16,12 +16,30 @@ namespace VALBERIO.Tests
         private static readonly BlockingCollection<Action> Queue = new();
         public static readonly string ProgramFolder = AppDomain.CurrentDomain.BaseDirectory;
         public static readonly string RepositoryFolder = FindRepository();
+        public const string DxdiagMemory = "4096 MB";
 
         static Launcher()
         {
+            // The stand-ins for the programs the launcher starts (explorer, dxdiag).
+            Environment.SetEnvironmentVariable("PATH", Path.Combine(RepositoryFolder, "stubs", "bin") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+            Environment.SetEnvironmentVariable("DXDIAG_MEMORY", DxdiagMemory);
+            ReportInTheWorkingFolder();
             Thread thread = new(() => { foreach (Action action in Queue.GetConsumingEnumerable()) { action(); } }) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
+        }
+
+        /// <summary>
+        /// Enboost has dxdiag write its report beside the running program, here the test host,
+        /// and reads it from the working folder: the first is linked to the second.
+        /// </summary>
+        private static void ReportInTheWorkingFolder()
+        {
+            string hostReports = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "AppResources");
+            if (Path.GetFullPath(hostReports) == Path.GetFullPath(Path.Combine(ProgramFolder, "AppResources"))) { return; }
+            Directory.CreateDirectory(hostReports);
+            using System.Diagnostics.Process link = System.Diagnostics.Process.Start("ln", $"-sf \"{Path.Combine(ProgramFolder, "AppResources", "dxdiag.xml")}\" \"{Path.Combine(hostReports, "dxdiag.xml")}\"");
+            link.WaitForExit();
         }
 
         public static void Run(Action action)
@@ -65,6 +83,7 @@ namespace VALBERIO.Tests
             {
                 if (watch.Elapsed.TotalSeconds > seconds) { throw new TimeoutException("The condition did not come true."); }
                 Application.DoEvents();
+                Dialogs.Current?.Poll();
                 Thread.Sleep(20);
             }
         }
@@ -84,39 +103,61 @@ namespace VALBERIO.Tests
     }
 
     /// <summary>
-    /// Answers the dialogs that open while it lives: message boxes get the given answer and their
-    /// texts are kept; any other dialog goes to onDialog.
+    /// Answers the dialogs that open while it lives, from its timer and from every wait: message
+    /// boxes get the given answer and their texts are kept; any other modal dialog goes to
+    /// onDialog once.
     /// </summary>
     internal sealed class Dialogs : IDisposable
     {
+        public static Dialogs Current;
         public readonly List<string> Messages = new();
         private readonly System.Windows.Forms.Timer Timer = new() { Interval = 100 };
         private readonly HashSet<Form> Seen = new();
+        private readonly DialogResult Answer;
+        private readonly Action<Form> OnDialog;
 
         public Dialogs(DialogResult answer = DialogResult.OK, Action<Form> onDialog = null)
         {
-            Timer.Tick += (_sender, _e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (form.GetType().Name == "MessageBoxForm")
-                    {
-                        Messages.Add(string.Join(" ", form.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                            .Where(field => field.FieldType == typeof(string)).Select(field => field.GetValue(form))));
-                        form.DialogResult = answer;
-                    }
-                    else if (form.Modal && Seen.Add(form))
-                    {
-                        onDialog?.Invoke(form);
-                    }
-                }
-            };
+            Answer = answer;
+            OnDialog = onDialog;
+            Current = this;
+            Timer.Tick += (_sender, _e) => Poll();
             Timer.Start();
         }
 
+        public void Poll()
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (form.GetType().Name == "MessageBoxForm" && Seen.Add(form))
+                {
+                    Messages.Add(string.Join(" ", form.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Where(field => field.FieldType == typeof(string)).Select(field => field.GetValue(form))));
+                    form.DialogResult = Answer;
+                }
+                else if (form.Modal && Seen.Add(form) && OnDialog != null)
+                {
+                    // Run from the form's message loop, not from this timer's tick, so that the
+                    // timer goes on answering the dialogs that open meanwhile.
+                    form.BeginInvoke(new Action(() =>
+                    {
+                        try { OnDialog(form); }
+                        catch (Exception ex) { Error ??= ex; form.Close(); }
+                    }));
+                }
+            }
+        }
+
+        private Exception Error;
+
+        /// <summary>
+        /// Ends the answering; a failure in onDialog is thrown here.
+        /// </summary>
         public void Dispose()
         {
+            Current = null;
             Timer.Dispose();
+            if (Error != null) { ExceptionDispatchInfo.Capture(Error).Throw(); }
         }
     }
 }
