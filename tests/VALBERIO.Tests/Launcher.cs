@@ -23,7 +23,8 @@ namespace VALBERIO.Tests
             // The stand-ins for the programs the launcher starts (explorer, dxdiag).
             Environment.SetEnvironmentVariable("PATH", Path.Combine(RepositoryFolder, "stubs", "bin") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             Environment.SetEnvironmentVariable("DXDIAG_MEMORY", DxdiagMemory);
-            ReportInTheWorkingFolder();
+            try { ReportInTheWorkingFolder(); }
+            catch (UnauthorizedAccessException) { } // only the tests of the dxdiag report then fail
             Thread thread = new(() => { foreach (Action action in Queue.GetConsumingEnumerable()) { action(); } }) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
