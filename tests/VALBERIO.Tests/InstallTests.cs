@@ -1,6 +1,7 @@
 using System.Xml.Linq;
 using VALBERIO.CommonApp.Archiver;
 using VALBERIO.GUI.Common;
+using VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost.GUI;
 using VALBERIO.GUI.Games.GamesXMLData;
 
 namespace VALBERIO.Tests
@@ -26,6 +27,32 @@ namespace VALBERIO.Tests
                 Launcher.WaitUntil(() => File.ReadAllText(StandIn.Game("enblocal.ini")).Contains("VideoMemorySizeMb=4096"));
                 Assert.Equal(("The modpack is installed", "ok"), (StandIn.Button("Install the modpack").StatusText(), StandIn.Button("Install the modpack").StatusIcon()));
             });
+        }
+
+        [Fact]
+        public void TheEnboostSettingStartsOnceTheInstallIsOver()
+        {
+            StandIn.Install();
+            Environment.SetEnvironmentVariable("DXDIAG_MEMORY", "n/a");
+            Launcher.Run(() =>
+            {
+                Launcher.Start();
+                bool installOver = false;
+                bool? shownAfterTheInstall = null;
+                using Dialogs dialogs = new(onDialog: form =>
+                {
+                    if (form is not UpdateDxdiagFile progress) { return; } // the extraction's progress window
+                    shownAfterTheInstall = installOver;
+                    Launcher.WaitUntil(() => progress.btnControl.Visible);
+                    progress.btnControl.PerformClick();
+                });
+                StandIn.Button("Install the components").btnButton.PerformClick();
+                installOver = true;
+                Launcher.WaitUntil(() => shownAfterTheInstall != null && !Application.OpenForms.OfType<UpdateDxdiagFile>().Any());
+                Assert.True(shownAfterTheInstall);
+                Assert.Contains("The modpack is installed.", Assert.Single(dialogs.Messages));
+            });
+            Environment.SetEnvironmentVariable("DXDIAG_MEMORY", Launcher.DxdiagMemory);
         }
 
         [Fact]

@@ -35,11 +35,13 @@ namespace VALBERIO.GUI.Games.GameControl.ButtonLabel.ButtonActions
                 if (InstallationX.AfterInstallation)
                     After();
 
-                if (GameX.Enboost)
-                    new Enboost(this.BaseControl) { CallingForm = this.BaseControl }.UpdateDxdiagDataAsync();
-
                 MessageBox.Show(Controls.mainWindow, TextString.ModPackInstalled, TextString.Message, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 this.BaseControl.Activate();
+
+                // Started once the message is closed: under Mono a message box that the ENBoost
+                // dialog opened over stays disabled.
+                if (GameX.Enboost)
+                    new Enboost(this.BaseControl) { CallingForm = this.BaseControl }.UpdateDxdiagDataAsync();
             }
             catch (Exception ex)
             {
