@@ -62,9 +62,10 @@ namespace VALBERIO.GUI.ModpacksChecksums
             DisableControls();
             foreach (var file in Files)
             {
-                // Cancellation stops before the next file; a file already being hashed is stopped
-                // through the token inside GetHashSha1.
-                if (CancellationTaskToken.IsCancellationRequested) { break; }
+                // Cancellation stops before the next file, as a failure, so that no online check
+                // runs on part of the files; a file already being hashed is stopped through the
+                // token inside GetHashSha1.
+                if (CancellationTaskToken.IsCancellationRequested) { GetHashErrorMsg = new OperationCanceledException().Message; GetHashError = true; break; }
                 await Task.Run(() => GetHashSha1(file, "0"));
             }
             EnableControls();
@@ -96,7 +97,7 @@ namespace VALBERIO.GUI.ModpacksChecksums
                     // runs.
                     FS = File.OpenRead(file);
                     CreateMsg(HashesAndFiles);
-                    SHA1 ch = SHA1.Create();
+                    using SHA1 ch = SHA1.Create();
                     CheckSumTask = ch.ComputeHashAsync(FS, CancellationTaskToken);
                     ProgressBarRun();
                     CheckSumTask.Wait(CancellationTaskToken);
@@ -111,6 +112,11 @@ namespace VALBERIO.GUI.ModpacksChecksums
                 {
                     GetHashErrorMsg = ex.Message;
                     GetHashError = true;
+                }
+                finally
+                {
+                    // Releases the file; ProgressBarRun reads 0 from the closed stream.
+                    FS?.Dispose();
                 }
             }
             else
@@ -142,8 +148,9 @@ namespace VALBERIO.GUI.ModpacksChecksums
             {
                 while (ProgressBarBegin)
                 {
-                    long fspos = FS?.Position ?? 0;
-                    long fslen = FS?.Length ?? 100;
+                    long fspos = 0, fslen = 100;
+                    try { fspos = FS?.Position ?? 0; fslen = FS?.Length ?? 100; }
+                    catch (ObjectDisposedException) { }
                     // An empty file would divide by zero, so the length becomes 100 and the bar
                     // reads 0.
                     if (fslen == 0)

@@ -10,13 +10,14 @@ namespace VALBERIO.Tests
         /// Checks the files as the Select files button does once they are picked, and waits for
         /// the verdict.
         /// </summary>
-        private static CoreControl Check(params string[] files)
+        private static CoreControl Check(string[] files, bool cancel = false)
         {
             ChecksumService.Start();
             Launcher.Start("ModpacksChecksums");
             CoreControl page = (CoreControl)Controls.mainWindow.panelGames.Controls[0];
             Check check = (Check)typeof(CoreControl).GetField("Check", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
             GUI.ModpacksChecksums.Check.Files = files.ToList();
+            if (cancel) { check.CancellationTask.Cancel(); }
             typeof(Check).GetMethod("CheckFilesAsync", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(check, null);
             Launcher.WaitUntil(() => page.btnSelectFile.Enabled && !check.CheckOnline.ProgressBarBegin && CheckBase.ActiveObject == "CheckOnline" || page.txtInformation.Text.StartsWith("The checksum could not"));
             Launcher.Pump(300);
@@ -42,6 +43,8 @@ namespace VALBERIO.Tests
                 Assert.Equal(verdicts, text.Lines.Where(line => line.Length > 0));
                 Color[] colours = verdicts.Select(line => { text.Select(text.Find(line), line.Length); return text.SelectionColor; }).ToArray();
                 Assert.Equal(new[] { Color.Blue, Color.Red, Color.Green }, colours);
+                // The checked files are released.
+                using (new FileStream(files[2], FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
             });
         }
 
@@ -57,7 +60,10 @@ namespace VALBERIO.Tests
         public void AFileThatCannotBeReadStopsTheCheck()
         {
             string missing = Path.Combine(Scratch.Folder(), "missing.7z");
-            Launcher.Run(() => Assert.Equal($"The checksum could not be calculated: The checksum could not be verified. The file {missing} was not found.", Check(missing).txtInformation.Text));
+            Launcher.Run(() => Assert.Equal($"The checksum could not be calculated: The checksum could not be verified. The file {missing} was not found.", Check(new[] { missing }).txtInformation.Text));
+            // A cancel before the next file stops the check too, with no online check.
+            string file = Scratch.Write(Scratch.Folder(), "a.bin", "a");
+            Launcher.Run(() => Assert.Equal("The checksum could not be calculated: The operation was canceled.", Check(new[] { file }, true).txtInformation.Text));
         }
     }
 }

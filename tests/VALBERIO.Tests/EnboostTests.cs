@@ -57,6 +57,8 @@ namespace VALBERIO.Tests
             Launcher.Run(() =>
             {
                 Launcher.Start();
+                // The program may be started from another folder.
+                Environment.CurrentDirectory = Scratch.Folder();
                 string failure = null;
                 bool calledBack = false;
                 using Dialogs dialogs = new(onDialog: form =>
@@ -82,6 +84,31 @@ namespace VALBERIO.Tests
                 }
             });
             Environment.SetEnvironmentVariable("DXDIAG_MEMORY", Launcher.DxdiagMemory);
+        }
+
+        [Theory]
+        [InlineData("enblocal.ini", "enblocal.ini was not found")]
+        [InlineData("AppResources/dxdiag.xml", "File not found: dxdiag.xml")]
+        public void AutoCallsBackWhenAFileIsMissing(string missing, string message)
+        {
+            StandIn.Install();
+            string file = missing == "enblocal.ini" ? StandIn.Game(missing) : Path.Combine(Launcher.ProgramFolder, missing);
+            File.Delete(file);
+            // A folder in the report's place: dxdiag cannot write it.
+            if (missing != "enblocal.ini") { Directory.CreateDirectory(file); }
+            try
+            {
+                Launcher.Run(() =>
+                {
+                    Launcher.Start();
+                    bool calledBack = false;
+                    using Dialogs dialogs = new();
+                    new Enboost(Controls.ActiveGameControl) { CallingForm = Controls.ActiveGameControl, callbackFunction = () => calledBack = true }.UpdateDxdiagDataAsync(true);
+                    Launcher.WaitUntil(() => calledBack);
+                    Assert.Contains(message, Assert.Single(dialogs.Messages));
+                });
+            }
+            finally { if (Directory.Exists(file)) { Directory.Delete(file); } }
         }
 
         [Fact]

@@ -110,6 +110,12 @@ namespace VALBERIO.Tests
                 File.Delete(StandIn.Game("LoadOrder", "Male", "plugins.txt"));
                 StandIn.Button("Install the load order").btnButton.PerformClick();
                 Assert.Contains("The load order was not installed.", dialogs.Messages.Last());
+
+                // Without the player marker, the female load order is the one installed.
+                File.Delete(StandIn.Game("GenderGame", "gender"));
+                StandIn.Button("Install the load order").btnButton.PerformClick();
+                Assert.Contains("The load order is installed.", dialogs.Messages.Last());
+                Assert.Equal(new[] { "*SampleGame.esm", "*Update.esm" }, File.ReadAllLines(Path.Combine(StandIn.AppDataFolder, "plugins.txt")));
             });
         }
     }

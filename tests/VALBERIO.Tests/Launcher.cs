@@ -32,7 +32,8 @@ namespace VALBERIO.Tests
 
         /// <summary>
         /// Enboost has dxdiag write its report beside the running program, here the test host,
-        /// and reads it from the working folder: the first is linked to the second.
+        /// and reads it there: it is linked to the report of the program folder, that the tests
+        /// write and read.
         /// </summary>
         private static void ReportInTheWorkingFolder()
         {

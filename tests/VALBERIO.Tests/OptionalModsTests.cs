@@ -48,6 +48,7 @@ namespace VALBERIO.Tests
         public void TickingAModInstallsItAndRemovesTheModsItUnselects()
         {
             StandIn.Install();
+            File.WriteAllText(StandIn.Game("Optional", "Night Sky", "UnSelectOptions"), "old layout mod\r\nChecked\r\n");
             Launcher.Run(() =>
             {
                 Launcher.Start();
@@ -69,6 +70,34 @@ namespace VALBERIO.Tests
                 Launcher.WaitUntil(() => !ModlistState.ModlistWait);
                 Assert.False(File.Exists(StandIn.Game("Data", "CheckedContent.esp")));
                 Assert.DoesNotContain("*CheckedContent.esp", File.ReadAllLines(Path.Combine(StandIn.AppDataFolder, "plugins.txt")));
+
+                // A line that only begins a mod's name unselects no mod.
+                screen.chModList.SetItemChecked(0, true);
+                Launcher.WaitUntil(() => !ModlistState.ModlistWait);
+                screen.chModList.SetItemChecked(1, false);
+                Launcher.WaitUntil(() => !ModlistState.ModlistWait);
+                screen.chModList.SetItemChecked(1, true);
+                Launcher.WaitUntil(() => !ModlistState.ModlistWait);
+                Launcher.Pump(300);
+                Assert.Equal(new[] { "Checked Content", "Night Sky" }, Ticked(screen));
+            });
+        }
+
+        [Fact]
+        public void AModThatCannotBeCopiedGivesTheListBack()
+        {
+            StandIn.Install();
+            using FileStream locked = new(StandIn.Game("Data", "textures", "night.dds"), FileMode.Create, FileAccess.ReadWrite, FileShare.None);
+            Launcher.Run(() =>
+            {
+                Launcher.Start();
+                CoreControl screen = Open();
+                using Dialogs dialogs = new();
+                screen.chModList.SetItemChecked(1, true);
+                Launcher.WaitUntil(() => !ModlistState.ModlistWait);
+                Launcher.Pump(500);
+                Assert.Single(dialogs.Messages);
+                Assert.Equal((true, true, "Optional mods"), (screen.chModList.Enabled, screen.btnBack.Enabled, screen.lbModListCaption.Text));
             });
         }
 
@@ -90,10 +119,12 @@ namespace VALBERIO.Tests
                 Assert.Contains("Wait until the optional mods are installed.", Assert.Single(dialogs.Messages));
                 ModlistState.ModlistWait = false;
 
+                File.AppendAllText(StandIn.Game("GenderGame", "deletelistMtoF"), "\r\n \r\n");
                 screen.btnInstallFemale.PerformClick();
                 Launcher.WaitUntil(() => screen.btnInstallMale.Enabled);
                 Assert.Equal((false, "female"), (screen.btnInstallFemale.Enabled, File.ReadAllText(StandIn.Game("GenderGame", "gender"))));
                 Assert.False(File.Exists(StandIn.Game("Data", "MaleBody.esp")));
+                Assert.True(File.Exists(StandIn.Game("Data", "SampleGame.esm")));
                 Assert.Equal("female player\n", File.ReadAllText(StandIn.Game("Data", "player.txt")));
                 Assert.True(File.Exists(Path.Combine(StandIn.MyGamesFolder, "Saves", "female1.ess")));
                 Assert.Contains("*FemaleBody.esp", File.ReadAllLines(Path.Combine(StandIn.AppDataFolder, "plugins.txt")));
@@ -103,6 +134,26 @@ namespace VALBERIO.Tests
                 Assert.False(Directory.Exists(StandIn.Game("Data", "meshes", "female")));
                 Assert.False(File.Exists(Path.Combine(StandIn.MyGamesFolder, "Saves", "female1.ess")));
                 Assert.Equal("male", File.ReadAllText(StandIn.Game("GenderGame", "gender")));
+            });
+        }
+
+        [Fact]
+        public void ASwitchDisablesBothPlayersAndAFailureGivesThemBack()
+        {
+            StandIn.Install();
+            File.WriteAllText(StandIn.Game("GenderGame", "gender"), "unknown");
+            using FileStream locked = new(StandIn.Game("Data", "FemaleBody.esp"), FileMode.Create, FileAccess.ReadWrite, FileShare.None);
+            Launcher.Run(() =>
+            {
+                Launcher.Start();
+                CoreControl screen = Open();
+                using Dialogs dialogs = new();
+                screen.btnInstallFemale.PerformClick();
+                Assert.Equal((false, false), (screen.btnInstallFemale.Enabled, screen.btnInstallMale.Enabled));
+                Launcher.WaitUntil(() => screen.btnBack.Enabled);
+                Launcher.Pump(1000);
+                Assert.Single(dialogs.Messages);
+                Assert.Equal((true, true, "The installed player is unknown"), (screen.btnInstallFemale.Enabled, screen.btnInstallMale.Enabled, screen.lbFMButtonsCaption.Text));
             });
         }
 

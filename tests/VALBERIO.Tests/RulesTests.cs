@@ -92,6 +92,13 @@ namespace VALBERIO.Tests
         }
 
         [Fact]
+        public void GameSettingsWithoutSettingsGiveNoLines()
+        {
+            ButtonX button = new(XElement.Parse("<Button action=\"AppStart\"><GameSettings><SettingsFiles>a.ini</SettingsFiles></GameSettings></Button>"));
+            Assert.Equal((true, ""), (button.GameSettingsExists, button.GameSettings));
+        }
+
+        [Fact]
         public void TagsStayWhenTheGameIsNotInstalled()
         {
             GameX game = SampleGame();
@@ -103,9 +110,10 @@ namespace VALBERIO.Tests
     public class ScreenSettingsTests
     {
         [Theory]
-        [InlineData(1000, 720)]
-        [InlineData(2560, 1440)]
-        public void TheWindowIsMade16By9AndCentred(int width, int height)
+        [InlineData(1000, 720, true)]
+        [InlineData(2560, 1440, true)]
+        [InlineData(1000, 720, false)]
+        public void TheWindowIsMade16By9AndCentred(int width, int height, bool oneTweak)
         {
             StandIn.Install();
             Launcher.Run(() =>
@@ -113,13 +121,16 @@ namespace VALBERIO.Tests
                 Launcher.Start();
                 string prefs = Path.Combine(StandIn.MyGamesFolder, "SampleGamePrefs.ini");
                 File.WriteAllText(prefs, $"[Display]\niSize W={width}\niSize H={height}\n");
+                StandIn.Button("Play").ButtonX.ScreenSettingsInOneTweak = oneTweak;
                 new ScreenSettings(Controls.ActiveGameControl, StandIn.Button("Play").ButtonX).SetSettings();
                 Rectangle screen = Screen.PrimaryScreen.Bounds;
                 int gameWidth = Math.Min(height * 16 / 9, screen.Width);
                 int gameHeight = gameWidth == screen.Width ? gameWidth * 9 / 16 : height;
                 Assert.Equal(new[] { $"iLocation X={Math.Max((screen.Width - gameWidth) / 2, 0)}", $"iLocation Y={Math.Max((screen.Height - gameHeight) / 2, 0)}" }, File.ReadAllLines(prefs).Skip(3));
-                IniFileWinApi oneTweak = new(StandIn.Game("Data", "SKSE", "Plugins", "OneTweak.ini"));
-                Assert.Equal(new[] { gameWidth.ToString(), gameHeight.ToString() }, new[] { oneTweak.ReadINI("BorderlessWindow", "RenderWidth"), oneTweak.ReadINI("BorderlessWindow", "WindowHeight") });
+                // The corrected size goes to OneTweak when it is used, else to the game ini.
+                IniFileWinApi sizes = new(oneTweak ? StandIn.Game("Data", "SKSE", "Plugins", "OneTweak.ini") : prefs);
+                string[] size = oneTweak ? new[] { sizes.ReadINI("BorderlessWindow", "RenderWidth"), sizes.ReadINI("BorderlessWindow", "WindowHeight") } : new[] { sizes.ReadINI("Display", "iSize W"), sizes.ReadINI("Display", "iSize H") };
+                Assert.Equal(new[] { gameWidth.ToString(), gameHeight.ToString() }, size);
             });
         }
     }

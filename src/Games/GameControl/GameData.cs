@@ -54,8 +54,8 @@ namespace VALBERIO.GUI.Games.GameControl
             }
             catch
             {
-                // On a read failure this returns the literal "female", not FemaleLoadOrderDir.
-                return "female";
+                // On a read failure the female load order is taken, as for any word but "male".
+                return FemaleLoadOrderDir;
             }
         }
 
@@ -72,7 +72,7 @@ namespace VALBERIO.GUI.Games.GameControl
             }
             catch
             {
-                return "female";
+                return FemaleLoadOrderDir;
             }
         }
 

@@ -69,9 +69,10 @@ namespace VALBERIO.GUI.Games.GamesXMLData
                 GameSettingsExists = true;
 
                 GameSettingsFiles = xGameSetting.Element("SettingsFiles")?.Value.Trim().Split("\n", StringSplitOptions.TrimEntries);
-                // Blank lines are dropped here, unlike the other line lists.
+                // Blank lines are dropped here, unlike the other line lists; no Settings element
+                // gives an empty list.
                 GameSettingsList = xGameSetting.Element("Settings")?.Value.Trim().Split("\n", StringSplitOptions.TrimEntries)
-                    .Where(x => x.Length > 0).ToList();
+                    .Where(x => x.Length > 0).ToList() ?? new();
                 // The settings lines are joined with Windows line breaks for display or writing.
                 GameSettings = string.Join("\r\n", this.GameSettingsList);
             }

@@ -33,8 +33,9 @@ namespace VALBERIO.GUI.Main.ModpackWebPages
             // The caption is always set, even when the button ends up disabled.
             MainButton.Text = Strings.TextString.ModpackWebPage + "\r\n" + MainButtonText;
 
-            // A null list means the game XML had no ModpackWebPages element.
-            if (this.WebPages == null)
+            // A null list means the game XML had no ModpackWebPages element; an empty one has no
+            // links either.
+            if (this.WebPages == null || this.WebPages.Count == 0)
             {
                 MainButton.Enabled = false;
                 return;
@@ -46,8 +47,6 @@ namespace VALBERIO.GUI.Main.ModpackWebPages
                 return;
             }
 
-            // With an empty list none of the branches runs, so the button keeps its previous state
-            // and action.
             if (this.WebPages.Count > 1)
             {
                 MainButton.Enabled = true;
@@ -56,13 +55,13 @@ namespace VALBERIO.GUI.Main.ModpackWebPages
         }
 
         /// <summary>
-        /// Rebuilds the links window on every open, clearing the buttons from the previous time.
+        /// Rebuilds the links window on every open, disposing of the buttons from the previous time.
         /// </summary>
         void CreateButtonsWindow()
         {
             List<Button> Buttons = new();
             WindowLinks.Text = this.MainButtonText;
-            WindowLinks.Controls.Clear();
+            while (WindowLinks.Controls.Count > 0) { WindowLinks.Controls[0].Dispose(); }
 
             Button prevButton = null;
             foreach (var link in WebPages)

@@ -64,10 +64,11 @@ namespace VALBERIO.GUI.Main.treeGamesList
             Controls.Games[Controls.mainWindow.treeGamesList.SelectedNode.Index].ShowControl();
         }
 
-        private void treeGamesList_LostFocus() => Controls.mainWindow.treeGamesList.SelectedNode.BackColor = System.Drawing.SystemColors.ActiveCaption;
+        private void treeGamesList_LostFocus() => Controls.mainWindow.treeGamesList.SelectedNode?.BackColor = System.Drawing.SystemColors.ActiveCaption;
         /// <summary>
-        /// Color.Empty returns the node to the tree's default background.
+        /// Color.Empty returns the node to the tree's default background. With no node selected
+        /// there is nothing to tint.
         /// </summary>
-        private void treeGamesList_GotFocus() => Controls.mainWindow.treeGamesList.SelectedNode.BackColor = System.Drawing.Color.Empty;
+        private void treeGamesList_GotFocus() => Controls.mainWindow.treeGamesList.SelectedNode?.BackColor = System.Drawing.Color.Empty;
     }
 }

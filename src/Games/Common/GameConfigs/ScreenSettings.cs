@@ -61,8 +61,14 @@ namespace VALBERIO.GUI.Games.Common.GameConfigs
                 if (!IniActions.IniSetValue("Display", "iLocation Y", GameLY.ToString(), ScreenSettingsFile, out errorMsg)) throw new Exception(errorMsg);
 
                 // The OneTweak values are written only when the button asks for it; window and
-                // render size both use the corrected 16:9 size.
-                if (!ButtonX.ScreenSettingsInOneTweak) return;
+                // render size both use the corrected 16:9 size. Without OneTweak the game ini
+                // takes that size, so that the window is the one the position centres.
+                if (!ButtonX.ScreenSettingsInOneTweak)
+                {
+                    if (!IniActions.IniSetValue("Display", "iSize W", GameW.ToString(), ScreenSettingsFile, out errorMsg)) throw new Exception(errorMsg);
+                    if (!IniActions.IniSetValue("Display", "iSize H", GameH.ToString(), ScreenSettingsFile, out errorMsg)) throw new Exception(errorMsg);
+                    return;
+                }
                 if (!IniActions.IniSetValue("BorderlessWindow", "WindowPosX", GameLX.ToString(), OneTweakFile, out errorMsg)) throw new Exception(errorMsg);
                 if (!IniActions.IniSetValue("BorderlessWindow", "WindowPosY", GameLY.ToString(), OneTweakFile, out errorMsg)) throw new Exception(errorMsg);
                 if (!IniActions.IniSetValue("BorderlessWindow", "WindowWidth", GameW.ToString(), OneTweakFile, out errorMsg)) throw new Exception(errorMsg);

@@ -41,7 +41,7 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.MaleFemale
             // Refused while the mod list is busy because both change game files and the load
             // order.
             if (Modlist.Modlist.ModlistWait) { MessageBox.Show(TextString.ModlistWaitMsg, TextString.Message, MessageBoxButtons.OK, MessageBoxIcon.Information); return; }
-            CoreControl.btnInstallFemale.Enabled = false;
+            CoreControl.btnInstallFemale.Enabled = CoreControl.btnInstallMale.Enabled = false;
             ControlsSwitcher(false);
             ProgressLabel = new(CoreControl.lbFMButtonsCaption, TextString.PlayerOptionsBeingInstalled, TextString.InstalledFemalePlayer);
             ProgressLabel.Start();
@@ -51,7 +51,7 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.MaleFemale
         private void BtnInstallMale_Click(object sender, System.EventArgs e)
         {
             if (Modlist.Modlist.ModlistWait) { MessageBox.Show(TextString.ModlistWaitMsg, TextString.Message, MessageBoxButtons.OK, MessageBoxIcon.Information); return; }
-            CoreControl.btnInstallMale.Enabled = false;
+            CoreControl.btnInstallMale.Enabled = CoreControl.btnInstallFemale.Enabled = false;
             ControlsSwitcher(false);
             ProgressLabel = new(CoreControl.lbFMButtonsCaption, TextString.PlayerOptionsBeingInstalled, TextString.InstalledMalePlayer);
             ProgressLabel.Start();
@@ -60,7 +60,15 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.MaleFemale
 
         private async void InstallFemaleAsync()
         {
-            await Task.Run(() => InstallFemale());
+            try { await Task.Run(() => InstallFemale()); }
+            catch (System.Exception ex)
+            {
+                // As at the end of the install, the label is given the time to stop before the
+                // status is shown.
+                ProgressLabel.Stop();
+                await Task.Delay(500);
+                MessageBox.Show(ex.Message, TextString.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             ControlsSwitcher(true);
             UpdateStatus();
         }
@@ -89,7 +97,15 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.MaleFemale
 
         private async void InstallMaleAsync()
         {
-            await Task.Run(() => InstallMale());
+            try { await Task.Run(() => InstallMale()); }
+            catch (System.Exception ex)
+            {
+                // As at the end of the install, the label is given the time to stop before the
+                // status is shown.
+                ProgressLabel.Stop();
+                await Task.Delay(500);
+                MessageBox.Show(ex.Message, TextString.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             ControlsSwitcher(true);
             UpdateStatus();
         }
@@ -109,7 +125,8 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.MaleFemale
 
         /// <summary>
         /// Each line of the list is a path relative to the game data folder; leading backslashes
-        /// and surrounding blanks are stripped, and both files and whole folders are deleted.
+        /// and surrounding blanks are stripped, and both files and whole folders are deleted. A
+        /// line left empty names no path, not the data folder itself, and is skipped.
         /// </summary>
         private void DeleteFiles(string deletelistName)
         {
@@ -118,6 +135,7 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.MaleFemale
             string[] TempDeleteList = File.ReadAllLines(DeleteList);
             foreach (string item in TempDeleteList)
             {
+                if (item.Trim().TrimStart('\\').Length == 0) { continue; }
                 string DeleteItemPath = GameData.GameDataPath.TrimEnd('\\') + "\\" + item.Trim().TrimStart('\\');
                 if (File.Exists(DeleteItemPath)) { File.Delete(DeleteItemPath); }
                 if (Directory.Exists(DeleteItemPath)) { Directory.Delete(DeleteItemPath, true); }

@@ -24,6 +24,8 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.Modlist
 
         private string OptionalModName;
         private string LoadOrderPath;
+        // The label of the latest install or removal, stopped when it fails.
+        private ProgressLabel checkedProgress;
         public CheckedMod(BaseControl.BaseControl baseControl, CoreControl coreControl) : base(baseControl)
         {
             CoreControl = coreControl;
@@ -52,19 +54,21 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.Modlist
             }
         }
         /// <summary>
-        /// async void: the caller does not wait, and an exception thrown by ItemChecked is not
-        /// caught here, so the flags below would stay set.
+        /// async void: the caller does not wait, so an exception thrown by ItemChecked is shown
+        /// here and the flags below are restored all the same.
         /// </summary>
         private async void ItemCheckedAsync(string OptionalModName)
         {
-            await Task.Run(() => ItemChecked(OptionalModName));
+            try { await Task.Run(() => ItemChecked(OptionalModName)); }
+            catch (System.Exception ex) { checkedProgress?.Stop(); MessageBox.Show(ex.Message, TextString.Error, MessageBoxButtons.OK, MessageBoxIcon.Error); }
             CheckedEnabled = true;
             ControlsSwitcher(true);
             Modlist.ModlistWait = false;
         }
         private async void ItemUnCheckedAsync(string OptionalModName)
         {
-            await Task.Run(() => ItemUnChecked(OptionalModName));
+            try { await Task.Run(() => ItemUnChecked(OptionalModName)); }
+            catch (System.Exception ex) { checkedProgress?.Stop(); MessageBox.Show(ex.Message, TextString.Error, MessageBoxButtons.OK, MessageBoxIcon.Error); }
             CheckedEnabled = true;
             ControlsSwitcher(true);
             Modlist.ModlistWait = false;
@@ -83,15 +87,14 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.Modlist
                 string[] deselectMods = File.ReadAllLines(deselectModPath);
                 foreach (string deselectMod in deselectMods)
                 {
-                    // FindString matches by prefix, so a line such as "Foo" can also match an item
-                    // named "FooBar".
-                    int optionIndex = chModList.FindString(deselectMod);
+                    // The whole name must match, in any case; the item's own name is what is removed.
+                    int optionIndex = chModList.FindStringExact(deselectMod);
                     if (optionIndex >= 0 && chModList.GetItemCheckState(optionIndex) == CheckState.Checked) 
                     {
                         // The files are removed synchronously; only the checkbox update is posted
                         // back to the UI thread, where CheckedEnabled is false so the handler
                         // ignores it.
-                        ItemUnChecked(deselectMod);
+                        ItemUnChecked(chModList.Items[optionIndex] as string);
                         chModList.BeginInvoke(new InvokeDelegate(() => { chModList.SetItemCheckState(optionIndex, CheckState.Unchecked); })); 
                     }
                 }
@@ -99,7 +102,7 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.Modlist
             string SelectedTemplatePath = GameData.OptionalPath.TrimEnd('\\') + "\\" + OptionalModName + "\\Selected\\GameFolder";
             string UnSelectedTemplatePath = GameData.OptionalPath.TrimEnd('\\') + "\\" + OptionalModName + "\\UnSelected\\GameFolder";
 
-            ProgressLabel checkedProgress = new(CoreControl.lbModListCaption, TextString.ModBeingInstalled, TextString.OptionalMods);
+            checkedProgress = new(CoreControl.lbModListCaption, TextString.ModBeingInstalled, TextString.OptionalMods);
             checkedProgress.Start();
             // Deleting by the template's relative paths removes the files that the unticked
             // variant placed in the game folder.
@@ -123,7 +126,7 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.Modlist
             string SelectedTemplatePath = GameData.OptionalPath.TrimEnd('\\') + "\\" + OptionalModName + "\\Selected\\GameFolder";
             string UnSelectedTemplatePath = GameData.OptionalPath.TrimEnd('\\') + "\\" + OptionalModName + "\\UnSelected\\GameFolder";
 
-            ProgressLabel checkedProgress = new(CoreControl.lbModListCaption, TextString.ModBeingInstalled, TextString.OptionalMods);
+            checkedProgress = new(CoreControl.lbModListCaption, TextString.ModBeingInstalled, TextString.OptionalMods);
             checkedProgress.Start();
 
             FilesDelete(SelectedTemplatePath);

@@ -31,9 +31,6 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.Modlist
             OptionalModsControl = coreControl;
             chModList = OptionalModsControl.chModList;
             CheckedMod = new CheckedMod(baseControl, coreControl);
-            // The second instance replaces the first, but both constructors subscribed to
-            // ItemCheck, so the first instance stays attached and also reacts to ticks.
-            CheckedMod = new CheckedMod(baseControl, coreControl);
             // Converts old folder layouts before any listing, so later code can assume the
             // Selected/UnSelected structure.
             OldFormatRestruct();

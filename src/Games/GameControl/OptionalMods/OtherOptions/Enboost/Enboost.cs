@@ -28,6 +28,8 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost
         public int ReservedMemorySizeMb = -1;
 
         private Process dxdiagProcess;
+        // The dxdiag report, beside the program, where StartDxdiag has it written.
+        private readonly string DxdiagFile = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "AppResources", "dxdiag.xml");
 
         //64 128 256 384 512 640 768  896  1024 
         private List<int> RMSValues = new() { 64, 128, 256, 384, 512, 640, 768, 896, 1024 };
@@ -83,6 +85,7 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost
             {
                 Error = true;
                 MsgOnActiveForm(Strings.StringReplace(Strings.TextString.EnblocalFileNotFound, EnblocalFile), Strings.TextString.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                UpdateDxdiagFileEnd();
                 return;
             }
 
@@ -195,10 +198,8 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost
                 CallingForm.BeginInvoke(new InvokeDelegate(() => { UpdateDxdiagFile.ShowDialog(CallingForm); }));
                 StartDxdiag();
 
-                // The report is read relative to the current directory, while StartDxdiag writes
-                // it next to the executable, so both paths only match when the two directories are
-                // the same.
-                if (!File.Exists(Path.Combine("AppResources", "dxdiag.xml")))
+                // The report is read where StartDxdiag has it written, next to the executable.
+                if (!File.Exists(DxdiagFile))
                 {
                     VideoMemorySizeMb = -1;
                     ReservedMemorySizeMb = -1;
@@ -226,6 +227,7 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost
                 Error = true;
                 MsgOnActiveForm(Strings.TextString.AfterUpdateDxdiagFail + "\r\n\r\n" + ex.Message, Strings.TextString.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 UpdateDxdiagFileClose();
+                UpdateDxdiagFileEnd();
             }
 
         }
@@ -236,7 +238,7 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost
         {
             try
             {
-                string xml = File.ReadAllText(@"AppResources\dxdiag.xml");
+                string xml = File.ReadAllText(DxdiagFile);
                 IEnumerable<XElement> elements = XDocument.Parse(xml).Element("DxDiag").Element("DisplayDevices").Elements("DisplayDevice");
 
                 List<int> displayMemory = new();
@@ -284,6 +286,7 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost
 
                 dxdiagProcess.Start();
                 DxdiagProcessController(dxdiagProcess);
+                dxdiagProcess.Dispose();
             }
         }
 
@@ -296,7 +299,7 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost
             Timer.Start();
 
             // Busy-waits on the worker thread without sleeping. After five minutes the user is
-            // asked on every pass, and answering No brings the question straight back.
+            // asked whether to stop it; answering No waits five more minutes before asking again.
             while (!dxdiagProcess.HasExited)
             {
                 if (Timer.ElapsedMilliseconds > 300000)
@@ -308,6 +311,7 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost
                         // message and closes the progress dialog.
                         throw new Exception(Strings.TextString.DxdiagProcessKilled);
                     }
+                    Timer.Restart();
                 }
             }
         }

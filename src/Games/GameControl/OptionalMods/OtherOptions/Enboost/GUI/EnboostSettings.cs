@@ -65,8 +65,9 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost.GUI
                     ReservedMemorySizeMb = 64;
 
                 // The designer leaves Maximum at 0, so it must be raised before Value is set.
-                // Otherwise any positive value throws ArgumentOutOfRangeException.
-                numVMSMb.Maximum = decimal.MaxValue;
+                // Otherwise any positive value throws ArgumentOutOfRangeException. It stops at
+                // int.MaxValue, so that the typed value always fits the int it is cast to.
+                numVMSMb.Maximum = int.MaxValue;
                 numVMSMb.Value = VideoMemorySizeMb;
                 trbxRMSMb.Value = ReservedMemorySizeMb;
                 lbRMSMB.Text = ReservedMemorySizeMb.ToString();
@@ -79,9 +80,9 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost.GUI
         private void EnboostSettings_Load(object sender, EventArgs e)
         {
             btnCloseSave.Text = Strings.TextString.CloseAndSave;
-            // Right-aligns the button with a 20-pixel margin after the localized text may have
-            // resized it.
-            var xy = new Point(this.Width - btnCloseSave.Width - 20, btnCloseSave.Location.Y);
+            // Right-aligns the button with a 20-pixel margin from the client edge after the
+            // localized text may have resized it.
+            var xy = new Point(this.ClientSize.Width - btnCloseSave.Width - 20, btnCloseSave.Location.Y);
             btnCloseSave.Location = xy;
         }
 

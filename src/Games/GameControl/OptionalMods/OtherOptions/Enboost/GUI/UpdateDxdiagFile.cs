@@ -25,14 +25,14 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost.GUI
             });
             lbProgress.Text = "";
             lbProgressCaption.Text = TextString.Wait + ": ";
-            // Keeps the auto-sized button 20 px from the form's right edge when new text changes
-            // its width.
-            btnControl.TextChanged += BtnControl_SizeChanged;
+            // Keeps the auto-sized button 20 px from the form's right client edge when new text
+            // changes its width.
+            btnControl.SizeChanged += BtnControl_SizeChanged;
         }
         void BtnControl_SizeChanged(object? sender, EventArgs e)
         {
-            // For example, width 500 and button 75 give x = 405.
-            int x = (this.Width - btnControl.Width) - 20;
+            // For example, client width 500 and button 75 give x = 405.
+            int x = (this.ClientSize.Width - btnControl.Width) - 20;
             int y = btnControl.Location.Y;
             btnControl.Location = new Point(x, y);
         }
