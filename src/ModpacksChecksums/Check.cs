@@ -73,7 +73,7 @@ namespace VALBERIO.GUI.ModpacksChecksums
             // shown.
             if (GetHashError)
             {
-                CoreControl.txtInformation.Text = CommonApp.AppLang.Strings.TextString.СalculatedCheckSumFailed + GetHashErrorMsg;
+                CoreControl.txtInformation.Text = CommonApp.AppLang.Strings.TextString.CalculatedCheckSumFailed + GetHashErrorMsg;
             }
             else
             {
@@ -97,8 +97,8 @@ namespace VALBERIO.GUI.ModpacksChecksums
                     // runs.
                     FS = File.OpenRead(file);
                     CreateMsg(HashesAndFiles);
-                    using SHA1 ch = SHA1.Create();
-                    CheckSumTask = ch.ComputeHashAsync(FS, CancellationTaskToken);
+                    using SHA1 sha1 = SHA1.Create();
+                    CheckSumTask = sha1.ComputeHashAsync(FS, CancellationTaskToken);
                     ProgressBarRun();
                     CheckSumTask.Wait(CancellationTaskToken);
                     // Twenty hash bytes become forty uppercase hex characters, e.g. "A9-4A"
@@ -133,7 +133,7 @@ namespace VALBERIO.GUI.ModpacksChecksums
         {
             List<string> newLines = new();
             newLines.AddRange(lines);
-            newLines.Add(CommonApp.AppLang.Strings.TextString.СalculatedCheckSumFile + Path.GetFileName(FS.Name));
+            newLines.Add(CommonApp.AppLang.Strings.TextString.CalculatedCheckSumFile + Path.GetFileName(FS.Name));
             CoreControl.txtInformation.BeginInvoke(new InvokeDelegate(() => CoreControl.txtInformation.Lines = newLines.ToArray()));
         }
 

@@ -47,15 +47,15 @@ namespace VALBERIO.GUI.ModpacksChecksums
         {
             try
             {
-                HttpContent str = new FormUrlEncodedContent(new Dictionary<string, string> { { "hashes", Check.HashesJson } });
+                HttpContent content = new FormUrlEncodedContent(new Dictionary<string, string> { { "hashes", Check.HashesJson } });
                 // Posts to the base address itself; the request can be cancelled through the
                 // token.
-                Task<HttpResponseMessage> task1 = HttpClient.PostAsync(HttpClient.BaseAddress, str, CancellationTaskToken);
-                task1.Wait();
-                Task<string> task2 = task1.Result.Content.ReadAsStringAsync(CancellationTaskToken);
-                task2.Wait();
-                ResponseContent = task2.Result;
-                ResponseHeaders = task1.Result.Headers;
+                Task<HttpResponseMessage> responseTask = HttpClient.PostAsync(HttpClient.BaseAddress, content, CancellationTaskToken);
+                responseTask.Wait();
+                Task<string> contentTask = responseTask.Result.Content.ReadAsStringAsync(CancellationTaskToken);
+                contentTask.Wait();
+                ResponseContent = contentTask.Result;
+                ResponseHeaders = responseTask.Result.Headers;
             }
             catch (Exception ex)
             {
@@ -79,39 +79,39 @@ namespace VALBERIO.GUI.ModpacksChecksums
             // Status values other than "error" and "OK" leave the text unchanged.
             if (status == "error")
             {
-                ResponseData jsonErProps = JsonSerializer.Deserialize<ResponseData>(ResponseContent);
+                ResponseData errorData = JsonSerializer.Deserialize<ResponseData>(ResponseContent);
                 List<string> lines = CoreControl.txtInformation.Lines.ToList();
-                lines.Add(jsonErProps.error_msg);
+                lines.Add(errorData.error_msg);
                 CoreControl.txtInformation.Lines = lines.ToArray();
             }
             else if (status == "OK")
             {
                 List<string> lines = new();
-                List<ResponseData> jsonPrProps = JsonSerializer.Deserialize<List<ResponseData>>(ResponseContent);
+                List<ResponseData> filesData = JsonSerializer.Deserialize<List<ResponseData>>(ResponseContent);
                 // Results are matched to Files by position, so the server must answer in the same
                 // order and with at least as many entries.
                 for (int i = 0; i < Check.Files.Count; i++)
                 {
-                    string fn0 = Path.GetFileName(Check.Files[i]);
-                    string fn1 = jsonPrProps[i].filename;
-                    if (jsonPrProps[i].status)
+                    string yourFileName = Path.GetFileName(Check.Files[i]);
+                    string modpackFileName = filesData[i].filename;
+                    if (filesData[i].status)
                     {
                         // A matching hash under a different file name counts as genuine but
                         // renamed.
-                        if (fn1 == fn0)
+                        if (modpackFileName == yourFileName)
                         {
-                            lines.Add($"✓ {CommonApp.AppLang.Strings.TextString.File} {fn0} {CommonApp.AppLang.Strings.TextString.ModpackFileGenuine}");
+                            lines.Add($"✓ {CommonApp.AppLang.Strings.TextString.File} {yourFileName} {CommonApp.AppLang.Strings.TextString.ModpackFileGenuine}");
                             lines.Add("");
                         }
                         else
                         {
-                            lines.Add($"! {fn0} {CommonApp.AppLang.Strings.TextString.ModpackFileGenuineProblemName} {CommonApp.AppLang.Strings.TextString.YourFileName}: [{fn0}] {CommonApp.AppLang.Strings.TextString.ModPackFileName}: [{fn1}].");
+                            lines.Add($"! {yourFileName} {CommonApp.AppLang.Strings.TextString.ModpackFileGenuineProblemName} {CommonApp.AppLang.Strings.TextString.YourFileName}: [{yourFileName}] {CommonApp.AppLang.Strings.TextString.ModPackFileName}: [{modpackFileName}].");
                             lines.Add("");
                         }
                     }
                     else
                     {
-                        lines.Add("✕ " + fn0 + " " + CommonApp.AppLang.Strings.TextString.ModpackFileNoGenuine);
+                        lines.Add("✕ " + yourFileName + " " + CommonApp.AppLang.Strings.TextString.ModpackFileNoGenuine);
                         lines.Add("");
                     }
                 }

@@ -42,7 +42,7 @@ namespace VALBERIO.CommonApp.AppLang
             public static string InstallMalePlayer = "Install the male player";
             public static string InstalledFemalePlayer = "The female player is installed";
             public static string InstalledMalePlayer = "The male player is installed";
-            public static string InvalidDocumentsDir2 = "The Documents folder path {0} holds characters that the game may not handle.\r\nLaunch anyway?";
+            public static string InvalidDocumentsDir = "The Documents folder path {0} holds characters that the game may not handle.\r\nLaunch anyway?";
             public static string Message = "Message";
             public static string ModBeingInstalled = "The mod is being installed";
             public static string ModPackFileName = "Modpack file name";
@@ -72,8 +72,8 @@ namespace VALBERIO.CommonApp.AppLang
             public static string Wait = "Wait";
             public static string Warning = "Warning";
             public static string YourFileName = "Your file name";
-            public static string СalculatedCheckSumFile = "Calculating the checksum of the file ";
-            public static string СalculatedCheckSumFailed = "The checksum could not be calculated: ";
+            public static string CalculatedCheckSumFile = "Calculating the checksum of the file ";
+            public static string CalculatedCheckSumFailed = "The checksum could not be calculated: ";
         }
     }
 }

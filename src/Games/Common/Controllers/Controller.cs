@@ -78,7 +78,7 @@ namespace VALBERIO.GUI.Games.Common.Controllers
         }
         private bool FileExists()
         {
-            return FilesActions.FilesExists((from parent in Files select parent.ReplacerString(BaseControl.GameData)).ToArray());
+            return FilesActions.FilesExists((from file in Files select file.ReplacerString(BaseControl.GameData)).ToArray());
 
         }
     }

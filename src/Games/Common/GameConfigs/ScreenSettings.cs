@@ -23,9 +23,9 @@ namespace VALBERIO.GUI.Games.Common.GameConfigs
         int ScreenW = Screen.PrimaryScreen.Bounds.Width;
         ButtonX ButtonX;
         
-        public ScreenSettings(BaseControl baseControl, ButtonX buttonLabel) : base(baseControl)
+        public ScreenSettings(BaseControl baseControl, ButtonX buttonX) : base(baseControl)
         {
-            ButtonX = buttonLabel;
+            ButtonX = buttonX;
             ScreenSettingsFile = GameData.GameMyGamesPath.TrimEnd('\\') + "\\" + ButtonX.ScreenSettingsFile;
             OneTweakFile = GameData.GameDataPath.TrimEnd('\\') + "\\SKSE\\Plugins\\OneTweak.ini";
             

@@ -16,13 +16,13 @@ namespace VALBERIO.GUI.Games.GameControl.ProgressBar
             Archiver = archiver;
             Text = CommonApp.AppLang.Strings.TextString.ModPackInstall;
             // Event handling
-            FormClosing += (_sender, _e) => fClosing(_e);
+            FormClosing += (_sender, _e) => ThisClosing(_e);
         }
         #endregion
         #region Main logic
 
         public bool ClosingOnFinish = false;
-        void fClosing(FormClosingEventArgs e)
+        void ThisClosing(FormClosingEventArgs e)
         {
             // Only a close the user starts counts as cancellation. A self-close after finishing
             // sets ClosingOnFinish first, so it is not reported as exit code -1.

@@ -66,7 +66,7 @@ namespace VALBERIO.GUI.Games.GameControl.ButtonLabel.ButtonActions
 
             if (!hasOnlyValidChars)
             {
-                string message = Strings.StringReplace(TextString.InvalidDocumentsDir2, this.GameData.MyGamesPath);
+                string message = Strings.StringReplace(TextString.InvalidDocumentsDir, this.GameData.MyGamesPath);
 
                 // The default button is No, so pressing Enter cancels the launch.
                 if (MessageBox.Show(Controls.mainWindow, message, TextString.Warning, MessageBoxButtons.YesNo, MessageBoxIcon.Error, MessageBoxDefaultButton.Button2) == DialogResult.Yes)

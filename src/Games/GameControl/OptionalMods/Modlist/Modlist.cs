@@ -72,10 +72,10 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.Modlist
             bool FilesTableMatch = false;
             foreach (string directory in directories)
             {
-                string OptionalFolers = directory.TrimEnd('\\') + "\\Selected\\GameFolder";
+                string OptionalFolder = directory.TrimEnd('\\') + "\\Selected\\GameFolder";
 
-                if (File.Exists(directory.TrimEnd('\\') + "\\checkcontent")) { FilesTableMatch = FilesComparer.CompareFilesSHA1(OptionalFolers, GameData.GamePath); }
-                else { FilesTableMatch = FilesComparer.CompareFilesNameSize(OptionalFolers, GameData.GamePath); }
+                if (File.Exists(directory.TrimEnd('\\') + "\\checkcontent")) { FilesTableMatch = FilesComparer.CompareFilesSHA1(OptionalFolder, GameData.GamePath); }
+                else { FilesTableMatch = FilesComparer.CompareFilesNameSize(OptionalFolder, GameData.GamePath); }
 
                 if (FilesTableMatch)
                 {

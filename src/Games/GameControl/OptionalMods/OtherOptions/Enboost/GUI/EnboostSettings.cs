@@ -22,8 +22,8 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost.GUI
         public TrackBar trbxRMSMb;
         private NumericUpDown numVMSMb;
         private Label lbRMSMB;
-        private Label label2;
-        private Label label3;
+        private Label lbVMSCaption;
+        private Label lbRMSCaption;
         private Button btnAuto;
         private Button btnCloseSave;
 
@@ -112,11 +112,11 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost.GUI
                 int value = trbxRMSMb.Value;
                 // Snaps to the nearest preset. On a tie the later entry wins, because the
                 // comparison is strict: 320 is 64 from both 256 and 384 and becomes 384.
-                int valueBil = trbxRMSValues.Aggregate((x, y) => Math.Abs(x - value) < Math.Abs(y - value) ? x : y);
+                int nearestValue = trbxRMSValues.Aggregate((x, y) => Math.Abs(x - value) < Math.Abs(y - value) ? x : y);
 
-                lbRMSMB.Text = valueBil.ToString();
-                trbxRMSMb.Value = valueBil;
-                ReservedMemorySizeMb = valueBil;
+                lbRMSMB.Text = nearestValue.ToString();
+                trbxRMSMb.Value = nearestValue;
+                ReservedMemorySizeMb = nearestValue;
             }
         }
 
@@ -175,8 +175,8 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost.GUI
             trbxRMSMb = new TrackBar();
             numVMSMb = new NumericUpDown();
             lbRMSMB = new Label();
-            label2 = new Label();
-            label3 = new Label();
+            lbVMSCaption = new Label();
+            lbRMSCaption = new Label();
             btnAuto = new Button();
             btnCloseSave = new Button();
             ((System.ComponentModel.ISupportInitialize)trbxRMSMb).BeginInit();
@@ -217,23 +217,23 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost.GUI
             lbRMSMB.TabIndex = 2;
             lbRMSMB.Text = "label1";
             // 
-            // label2
+            // lbVMSCaption
             // 
-            label2.AutoSize = true;
-            label2.Location = new Point(12, 9);
-            label2.Name = "label2";
-            label2.Size = new Size(143, 19);
-            label2.TabIndex = 3;
-            label2.Text = "VideoMemorySizeMb:";
+            lbVMSCaption.AutoSize = true;
+            lbVMSCaption.Location = new Point(12, 9);
+            lbVMSCaption.Name = "lbVMSCaption";
+            lbVMSCaption.Size = new Size(143, 19);
+            lbVMSCaption.TabIndex = 3;
+            lbVMSCaption.Text = "VideoMemorySizeMb:";
             // 
-            // label3
+            // lbRMSCaption
             // 
-            label3.AutoSize = true;
-            label3.Location = new Point(12, 44);
-            label3.Name = "label3";
-            label3.Size = new Size(163, 19);
-            label3.TabIndex = 4;
-            label3.Text = "ReservedMemorySizeMb:";
+            lbRMSCaption.AutoSize = true;
+            lbRMSCaption.Location = new Point(12, 44);
+            lbRMSCaption.Name = "lbRMSCaption";
+            lbRMSCaption.Size = new Size(163, 19);
+            lbRMSCaption.TabIndex = 4;
+            lbRMSCaption.Text = "ReservedMemorySizeMb:";
             // 
             // btnAuto
             // 
@@ -265,8 +265,8 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost.GUI
             ClientSize = new Size(363, 126);
             Controls.Add(btnCloseSave);
             Controls.Add(btnAuto);
-            Controls.Add(label3);
-            Controls.Add(label2);
+            Controls.Add(lbRMSCaption);
+            Controls.Add(lbVMSCaption);
             Controls.Add(lbRMSMB);
             Controls.Add(numVMSMb);
             Controls.Add(trbxRMSMb);
