@@ -17,8 +17,7 @@ namespace VALBERIO.GUI.ModpacksChecksums
         private readonly HttpClient HttpClient = new();
         public CheckOnline(CoreControl coreControl) : base(coreControl)
         {
-            Uri u = new(CommonApp.Configs.Config.Settings.ChecksumService);
-            HttpClient.BaseAddress = u;
+            HttpClient.BaseAddress = new(CommonApp.Configs.Config.Settings.ChecksumService);
         }
         public override void Start()
         {

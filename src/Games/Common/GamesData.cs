@@ -103,16 +103,16 @@ namespace VALBERIO.GUI.Games.Common
             // Calling this method twice would prefix GamePath onto an already full path, so it is
             // meant to run once per instance.
             GameFile = GamePath + "\\" + GameFile;                                         
-            GameFileEx = System.IO.File.Exists(GameFile);
+            GameFileEx = File.Exists(GameFile);
 
             GameLauncher = GamePath + "\\" + GameLauncher;
-            GameLauncherEx = System.IO.File.Exists(GameLauncher);
+            GameLauncherEx = File.Exists(GameLauncher);
 
             ScriptExtender = GamePath + "\\" + ScriptExtender;
-            ScriptExtenderEx = System.IO.File.Exists(ScriptExtender);
+            ScriptExtenderEx = File.Exists(ScriptExtender);
 
             GameDataPath = GamePath + "\\Data";
-            GameDataPathEx = System.IO.Directory.Exists(GameDataPath);
+            GameDataPathEx = Directory.Exists(GameDataPath);
 
             // For example, with GameTechnicalName "Skyrim" this gives Documents\My Games\Skyrim,
             // and the saves go in its Saves subfolder.
@@ -125,25 +125,25 @@ namespace VALBERIO.GUI.Games.Common
             #region Modpack
             // The modpack folders below live under the game install folder, not under Documents.
             MyGamesPath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments).TrimEnd('\\') + "\\My Games";
-            MyGamesPathEx = System.IO.Directory.Exists(MyGamesPath);
+            MyGamesPathEx = Directory.Exists(MyGamesPath);
             // Only the path is built here; nothing checks whether it exists.
             GameSavesBakDir = MyGamesPath + "\\Saves\\" + GameTechnicalName;
             MaleSaves = GamePath + "\\Saves\\Male";
-            MaleSavesEx = System.IO.Directory.Exists(MaleSaves);
+            MaleSavesEx = Directory.Exists(MaleSaves);
             MaleLoadOrderDir = GamePath + "\\LoadOrder\\Male";
-            MaleLoadOrderDirEx = System.IO.Directory.Exists(MaleLoadOrderDir);
+            MaleLoadOrderDirEx = Directory.Exists(MaleLoadOrderDir);
             FemaleSaves = GamePath + "\\Saves\\Female";
-            FemaleSavesEx = System.IO.Directory.Exists(FemaleSaves);
+            FemaleSavesEx = Directory.Exists(FemaleSaves);
             FemaleLoadOrderDir = GamePath + "\\LoadOrder\\Female";
-            FemaleLoadOrderDirEx = System.IO.Directory.Exists(FemaleLoadOrderDir);
+            FemaleLoadOrderDirEx = Directory.Exists(FemaleLoadOrderDir);
             GenderGamePath = GamePath + "\\GenderGame";
-            GenderGamePathEx = System.IO.Directory.Exists(GenderGamePath);
+            GenderGamePathEx = Directory.Exists(GenderGamePath);
             GenderGameMalePath = GamePath + "\\GenderGame\\Male";
-            GenderGameMalePathEx = System.IO.Directory.Exists(GenderGameMalePath);
+            GenderGameMalePathEx = Directory.Exists(GenderGameMalePath);
             GenderGameFemalePath = GamePath + "\\GenderGame\\Female";
-            GenderGameFemalePathEx = System.IO.Directory.Exists(GenderGameFemalePath);
+            GenderGameFemalePathEx = Directory.Exists(GenderGameFemalePath);
             OptionalPath = GamePath + "\\Optional";
-            OptionalPathEx = System.IO.Directory.Exists(OptionalPath);
+            OptionalPathEx = Directory.Exists(OptionalPath);
             #endregion
             GameVersionProcessing();
         }

@@ -59,7 +59,6 @@ namespace VALBERIO.GUI.Main.ModpackWebPages
         /// </summary>
         void CreateButtonsWindow()
         {
-            List<Button> Buttons = new();
             WindowLinks.Text = this.MainButtonText;
             while (WindowLinks.Controls.Count > 0) { WindowLinks.Controls[0].Dispose(); }
 
@@ -72,9 +71,8 @@ namespace VALBERIO.GUI.Main.ModpackWebPages
 
                 newButton.Text = link.Name;
                 newButton.AutoSize = true;
-                newButton.MinimumSize = new System.Drawing.Size(300, 20);
+                newButton.MinimumSize = new Size(300, 20);
 
-                Buttons.Add(newButton);
                 WindowLinks.Controls.Add(newButton);
                 // Passing the URL to explorer opens it in the default browser.
                 newButton.MouseClick += new MouseEventHandler((o, e) => Process.Start("explorer", link.Url));

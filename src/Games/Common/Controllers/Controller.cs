@@ -38,7 +38,6 @@ namespace VALBERIO.GUI.Games.Common.Controllers
 
             foreach(XElement xcontroller in xControllers)
             {
-                XElement xmessages = xcontroller?.Element("Messages");
                 GetControllerFiles(xcontroller);
                 Result = ControllerActions(xcontroller);
                 if(!Result)

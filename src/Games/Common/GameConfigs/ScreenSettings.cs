@@ -79,7 +79,7 @@ namespace VALBERIO.GUI.Games.Common.GameConfigs
             }
             catch (Exception error)
             {
-                errorMsg = error.Message == null || error.Message == "" || error.Message == string.Empty ? "Unknown" : error.Message;
+                errorMsg = error.Message == null || error.Message == "" ? "Unknown" : error.Message;
                 MessageBox.Show(TextString.ScreenSettingsErrorMsg.StringReplace(errorMsg), TextString.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }

@@ -152,6 +152,6 @@ namespace VALBERIO.GUI.Games.GameControl.ButtonLabel.ButtonActions
             r
         }
 
-        private GUI.Games.GamesXMLData.ButtonX ButtonX;
+        private ButtonX ButtonX;
     }
 }

@@ -72,9 +72,7 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost
             int nearestIndex = VMSValues.IndexOf(nearestNumber);
             // VMSValues and RMSValues are parallel lists, so both must keep the same length and
             // order for this index to line up.
-            int roundedDown = RMSValues[nearestIndex];
-
-            return roundedDown;
+            return RMSValues[nearestIndex];
         }
 
 

@@ -61,8 +61,8 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost.GUI
 
                 // TrackBar.Value throws outside 64..1024, so out-of-range values fall back to 64.
                 // A value inside the range but between presets, such as 100, is kept as is.
-                if (ReservedMemorySizeMb < 64 || ReservedMemorySizeMb > 1024)
-                    ReservedMemorySizeMb = 64;
+                if (ReservedMemorySizeMb < trbxRMSMb.Minimum || ReservedMemorySizeMb > trbxRMSMb.Maximum)
+                    ReservedMemorySizeMb = trbxRMSMb.Minimum;
 
                 // The designer leaves Maximum at 0, so it must be raised before Value is set.
                 // Otherwise any positive value throws ArgumentOutOfRangeException. It stops at
@@ -82,8 +82,7 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost.GUI
             btnCloseSave.Text = Strings.TextString.CloseAndSave;
             // Right-aligns the button with a 20-pixel margin from the client edge after the
             // localized text may have resized it.
-            var xy = new Point(this.ClientSize.Width - btnCloseSave.Width - 20, btnCloseSave.Location.Y);
-            btnCloseSave.Location = xy;
+            btnCloseSave.Location = new Point(this.ClientSize.Width - btnCloseSave.Width - 20, btnCloseSave.Location.Y);
         }
 
         private void ThisClosing(object? sender, FormClosingEventArgs e)

@@ -20,8 +20,7 @@ namespace VALBERIO.GUI.Games.GameControl.OptionalMods.OtherOptions.Enboost.GUI
             // places the dots.
             lbProgressCaption.SizeChanged += new EventHandler((object o, EventArgs e) =>
             {
-                Point point = new Point(lbProgressCaption.Location.X + lbProgressCaption.Width - 3, lbProgress.Location.Y);
-                lbProgress.Location = point;
+                lbProgress.Location = new Point(lbProgressCaption.Location.X + lbProgressCaption.Width - 3, lbProgress.Location.Y);
             });
             lbProgress.Text = "";
             lbProgressCaption.Text = TextString.Wait + ": ";
